@@ -1,0 +1,102 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace fenvilin.hugins1.gateway
+{
+    public partial class Form2 : Form
+    {
+        private System.ComponentModel.IContainer components = null;
+        private Label lblInfo;
+        private TextBox textBox1;
+        private Button button6;
+        private Label lblHata;
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Windows Form Designer generated code
+
+        private void InitializeComponent()
+        {
+            this.lblInfo = new Label();
+            this.textBox1 = new TextBox();
+            this.button6 = new Button();
+            this.lblHata = new Label();
+            this.SuspendLayout();
+            // 
+            // lblInfo
+            // 
+            this.lblInfo.Font = new Font("Segoe UI", 9F);
+            this.lblInfo.ForeColor = Color.FromArgb(80, 80, 80);
+            this.lblInfo.Location = new Point(20, 15);
+            this.lblInfo.Name = "lblInfo";
+            this.lblInfo.Size = new Size(226, 50);
+            this.lblInfo.TabIndex = 3;
+            this.lblInfo.Text = "Uygulamayı kapatabilmek için yetkili şifresinin girilmesi gerekmektedir.";
+            this.lblInfo.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+            // 
+            // textBox1
+            // 
+            this.textBox1.Font = new Font("Segoe UI", 11F);
+            this.textBox1.Location = new Point(45, 75);
+            this.textBox1.Name = "textBox1";
+            this.textBox1.PasswordChar = '*';
+            this.textBox1.Size = new Size(175, 27);
+            this.textBox1.TabIndex = 0;
+            // 
+            // button6
+            // 
+            this.button6.BackColor = Color.FromArgb(59, 176, 113);
+            this.button6.FlatStyle = FlatStyle.Flat;
+            this.button6.FlatAppearance.BorderSize = 0;
+            this.button6.Font = new Font("Segoe UI", 14F, FontStyle.Bold);
+            this.button6.ForeColor = Color.White;
+            this.button6.Location = new Point(45, 148);
+            this.button6.Name = "button6";
+            this.button6.Size = new Size(175, 44);
+            this.button6.TabIndex = 1;
+            this.button6.Text = "Tamam";
+            this.button6.UseVisualStyleBackColor = false;
+            this.button6.Click += new EventHandler(this.button6_Click);
+            // 
+            // lblHata
+            // 
+            this.lblHata.Font = new Font("Segoe UI", 9F, FontStyle.Bold);
+            this.lblHata.ForeColor = Color.Red;
+            this.lblHata.Location = new Point(45, 108);
+            this.lblHata.Name = "lblHata";
+            this.lblHata.Size = new Size(175, 36);
+            this.lblHata.TabIndex = 2;
+            // 
+            // Form2
+            // 
+            this.AutoScaleDimensions = new SizeF(6F, 13F);
+            this.AutoScaleMode = AutoScaleMode.Font;
+            this.ClientSize = new Size(266, 210);
+            this.Controls.Add(this.lblInfo);
+            this.Controls.Add(this.lblHata);
+            this.Controls.Add(this.button6);
+            this.Controls.Add(this.textBox1);
+            this.FormBorderStyle = FormBorderStyle.FixedDialog;
+            this.KeyPreview = true;
+            this.MaximizeBox = false;
+            this.MinimizeBox = false;
+            this.Name = "Form2";
+            this.StartPosition = FormStartPosition.CenterParent;
+            this.Text = "Yetkilendirme";
+            this.KeyDown += new KeyEventHandler(this.Form2_KeyDown);
+            this.ResumeLayout(false);
+            this.PerformLayout();
+        }
+
+        #endregion
+    }
+}
