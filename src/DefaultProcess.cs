@@ -1,6 +1,7 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using System;
+using System.Configuration;
 using System.Data;
 using System.Data.SqlClient;
 using System.IO;
@@ -23,7 +24,7 @@ namespace fenvilin.hugins1.gateway
             try
             {
                 Ping pCheckTargetConnection = new Ping();
-                PingReply prPingReply = pCheckTargetConnection.Send("8.8.8.8", 1000);
+                PingReply prPingReply = pCheckTargetConnection.Send(ConfigurationManager.AppSettings["PingHost"], 1000);
                 if (NetworkInterface.GetIsNetworkAvailable() && prPingReply != null && prPingReply.Status == IPStatus.Success)
                 {
                     netControl = true;

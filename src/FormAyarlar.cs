@@ -41,7 +41,9 @@ namespace fenvilin.hugins1.gateway
         private void LoadSettings()
         {
             // Sadece X-HardwareId (MAC adresi) gosterilir; diger alanlar gizlenir
-            txtHardwareId.Text = ConfigurationManager.AppSettings["HardwareId"] ?? "";
+            // Read from the file that Kaydet writes: under Mono, RefreshSection leaves AppSettings cached.
+            txtHardwareId.Text = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None)
+                .AppSettings.Settings["HardwareId"]?.Value ?? "";
             // Runs after InitializeComponent because it moves controls created there.
             HidePcNameFields();
         }

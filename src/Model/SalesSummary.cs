@@ -1,0 +1,6 @@
+namespace fenvilin.hugins1.gateway.Model
+{
+    public class SalesSummary
+    {
+    }
+}
