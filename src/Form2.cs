@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -71,7 +72,9 @@ namespace fenvilin.hugins1.gateway
                 return;
             }
 
-            if (textBox1.Text == "0000")
+            // The password is the ClosePassword setting, read from the file so that a change applies at once.
+            if (textBox1.Text == ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None)
+                .AppSettings.Settings["ClosePassword"]?.Value)
             {
                 isPassword = true;
                 this.Close();

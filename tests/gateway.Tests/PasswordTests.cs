@@ -1,10 +1,25 @@
+using System;
+using System.Configuration;
+using System.IO;
 using System.Windows.Forms;
 using Xunit;
 
 namespace fenvilin.hugins1.gateway.Tests
 {
-    public class PasswordTests
+    public class PasswordTests : IDisposable
     {
+        private readonly string config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).FilePath;
+
+        public PasswordTests()
+        {
+            File.WriteAllText(config, "<configuration><appSettings><add key=\"ClosePassword\" value=\"4321\" /></appSettings></configuration>");
+        }
+
+        public void Dispose()
+        {
+            File.Delete(config);
+        }
+
         [Fact]
         public void ClosingTheMainWindowNeedsThePasswordUnlessTheProgramExits()
         {
@@ -17,8 +32,9 @@ namespace fenvilin.hugins1.gateway.Tests
                 Ui.OnOpen(f => f is Form2, f =>
                 {
                     asked++;
-                    f.Controls["textBox1"].Text = "0000";
+                    f.Controls["textBox1"].Text = "4321";
                     Ui.Raise(f, "OnKeyDown", new KeyEventArgs(Keys.Return));
+                    f.Close(); // a refused password leaves the dialog open
                 });
                 Assert.False(Closing(main, CloseReason.UserClosing));
 
@@ -28,7 +44,7 @@ namespace fenvilin.hugins1.gateway.Tests
         }
 
         [Fact]
-        public void Form2AcceptsOnlyTheAuthorisedPassword()
+        public void Form2AcceptsOnlyTheConfiguredPassword()
         {
             using (Form2 form = new Form2())
             {
@@ -45,13 +61,13 @@ namespace fenvilin.hugins1.gateway.Tests
                     Assert.True(form.Visible);
                 }
 
-                box.Text = "1234";
+                box.Text = "0000";
                 ok.PerformClick();
                 Assert.Equal("Girdiğiniz şifre hatalıdır. Lütfen tekrar deneyiniz.", error.Text);
                 Assert.Equal("", box.Text);
                 Assert.True(form.Visible);
 
-                box.Text = "0000";
+                box.Text = "4321";
                 ok.PerformClick();
                 Assert.True(form.isPassword);
                 Assert.False(form.Visible);
