@@ -9,8 +9,8 @@ namespace fenvilin.hugins1.gateway
     {
         private System.ComponentModel.IContainer components = null;
         private Label lblInfo;
-        private TextBox textBox1;
-        private Button button6;
+        private TextBox txtSifre;
+        private Button btnTamam;
         private Label lblHata;
 
         protected override void Dispose(bool disposing)
@@ -27,8 +27,8 @@ namespace fenvilin.hugins1.gateway
         private void InitializeComponent()
         {
             this.lblInfo = new Label();
-            this.textBox1 = new TextBox();
-            this.button6 = new Button();
+            this.txtSifre = new TextBox();
+            this.btnTamam = new Button();
             this.lblHata = new Label();
             this.SuspendLayout();
             // 
@@ -43,29 +43,29 @@ namespace fenvilin.hugins1.gateway
             this.lblInfo.Text = "Uygulamayı kapatabilmek için yetkili şifresinin girilmesi gerekmektedir.";
             this.lblInfo.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
             // 
-            // textBox1
+            // txtSifre
             // 
-            this.textBox1.Font = new Font("Segoe UI", 11F);
-            this.textBox1.Location = new Point(45, 75);
-            this.textBox1.Name = "textBox1";
-            this.textBox1.PasswordChar = '*';
-            this.textBox1.Size = new Size(175, 27);
-            this.textBox1.TabIndex = 0;
+            this.txtSifre.Font = new Font("Segoe UI", 11F);
+            this.txtSifre.Location = new Point(45, 75);
+            this.txtSifre.Name = "txtSifre";
+            this.txtSifre.PasswordChar = '*';
+            this.txtSifre.Size = new Size(175, 27);
+            this.txtSifre.TabIndex = 0;
             // 
-            // button6
+            // btnTamam
             // 
-            this.button6.BackColor = Color.FromArgb(59, 176, 113);
-            this.button6.FlatStyle = FlatStyle.Flat;
-            this.button6.FlatAppearance.BorderSize = 0;
-            this.button6.Font = new Font("Segoe UI", 14F, FontStyle.Bold);
-            this.button6.ForeColor = Color.White;
-            this.button6.Location = new Point(45, 148);
-            this.button6.Name = "button6";
-            this.button6.Size = new Size(175, 44);
-            this.button6.TabIndex = 1;
-            this.button6.Text = "Tamam";
-            this.button6.UseVisualStyleBackColor = false;
-            this.button6.Click += new EventHandler(this.button6_Click);
+            this.btnTamam.BackColor = Color.FromArgb(59, 176, 113);
+            this.btnTamam.FlatStyle = FlatStyle.Flat;
+            this.btnTamam.FlatAppearance.BorderSize = 0;
+            this.btnTamam.Font = new Font("Segoe UI", 14F, FontStyle.Bold);
+            this.btnTamam.ForeColor = Color.White;
+            this.btnTamam.Location = new Point(45, 148);
+            this.btnTamam.Name = "btnTamam";
+            this.btnTamam.Size = new Size(175, 44);
+            this.btnTamam.TabIndex = 1;
+            this.btnTamam.Text = "Tamam";
+            this.btnTamam.UseVisualStyleBackColor = false;
+            this.btnTamam.Click += new EventHandler(this.btnTamam_Click);
             // 
             // lblHata
             // 
@@ -83,8 +83,8 @@ namespace fenvilin.hugins1.gateway
             this.ClientSize = new Size(266, 210);
             this.Controls.Add(this.lblInfo);
             this.Controls.Add(this.lblHata);
-            this.Controls.Add(this.button6);
-            this.Controls.Add(this.textBox1);
+            this.Controls.Add(this.btnTamam);
+            this.Controls.Add(this.txtSifre);
             this.FormBorderStyle = FormBorderStyle.FixedDialog;
             this.KeyPreview = true;
             this.MaximizeBox = false;

@@ -16,32 +16,32 @@ namespace fenvilin.hugins1.gateway
         public Form2()
         {
             InitializeComponent();
-            textBox1.Text = Placeholder;
-            textBox1.ForeColor = Color.Gray;
+            txtSifre.Text = Placeholder;
+            txtSifre.ForeColor = Color.Gray;
             // Shows the placeholder in clear text, overriding the designer's '*'.
-            textBox1.PasswordChar = '\0';
-            textBox1.Enter += (s, ev) =>
+            txtSifre.PasswordChar = '\0';
+            txtSifre.Enter += (s, ev) =>
             {
                 // Clears only the placeholder, so typed text survives refocus.
-                if (textBox1.Text == Placeholder)
+                if (txtSifre.Text == Placeholder)
                 {
-                    textBox1.Text = "";
-                    textBox1.ForeColor = Color.Black;
-                    textBox1.PasswordChar = '*';
+                    txtSifre.Text = "";
+                    txtSifre.ForeColor = Color.Black;
+                    txtSifre.PasswordChar = '*';
                 }
             };
-            textBox1.Leave += (s, ev) =>
+            txtSifre.Leave += (s, ev) =>
             {
-                if (string.IsNullOrEmpty(textBox1.Text))
+                if (string.IsNullOrEmpty(txtSifre.Text))
                 {
-                    textBox1.PasswordChar = '\0';
-                    textBox1.ForeColor = Color.Gray;
-                    textBox1.Text = Placeholder;
+                    txtSifre.PasswordChar = '\0';
+                    txtSifre.ForeColor = Color.Gray;
+                    txtSifre.Text = Placeholder;
                 }
             };
         }
 
-        private void button6_Click(object sender, EventArgs e)
+        private void btnTamam_Click(object sender, EventArgs e)
         {
             SifreKontrol();
         }
@@ -65,15 +65,15 @@ namespace fenvilin.hugins1.gateway
         private void SifreKontrol()
         {
             // The placeholder counts as empty, so it is never checked as a password.
-            if (string.IsNullOrEmpty(textBox1.Text) || textBox1.Text == Placeholder)
+            if (string.IsNullOrEmpty(txtSifre.Text) || txtSifre.Text == Placeholder)
             {
                 lblHata.Text = "Lütfen şifrenizi giriniz.";
-                textBox1.Focus();
+                txtSifre.Focus();
                 return;
             }
 
             // The password is the ClosePassword setting, read from the file so that a change applies at once.
-            if (textBox1.Text == ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None)
+            if (txtSifre.Text == ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None)
                 .AppSettings.Settings["ClosePassword"]?.Value)
             {
                 isPassword = true;
@@ -82,8 +82,8 @@ namespace fenvilin.hugins1.gateway
             else
             {
                 lblHata.Text = "Girdiğiniz şifre hatalıdır. Lütfen tekrar deneyiniz.";
-                textBox1.Clear();
-                textBox1.Focus();
+                txtSifre.Clear();
+                txtSifre.Focus();
             }
         }
     }

@@ -32,7 +32,7 @@ namespace fenvilin.hugins1.gateway.Tests
                 Ui.OnOpen(f => f is Form2, f =>
                 {
                     asked++;
-                    f.Controls["textBox1"].Text = "4321";
+                    f.Controls["txtSifre"].Text = "4321";
                     Ui.Raise(f, "OnKeyDown", new KeyEventArgs(Keys.Return));
                     f.Close(); // a refused password leaves the dialog open
                 });
@@ -49,8 +49,8 @@ namespace fenvilin.hugins1.gateway.Tests
             using (Form2 form = new Form2())
             {
                 form.Show();
-                Control box = form.Controls["textBox1"], error = form.Controls["lblHata"];
-                Button ok = (Button)form.Controls["button6"];
+                Control box = form.Controls["txtSifre"], error = form.Controls["lblHata"];
+                Button ok = (Button)form.Controls["btnTamam"];
 
                 foreach (string empty in new[] { "Şifre giriniz", "" })
                 {
