@@ -45,10 +45,10 @@ namespace fenvilin.hugins1.gateway
             txtHardwareId.Text = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None)
                 .AppSettings.Settings["HardwareId"]?.Value ?? "";
             // Runs after InitializeComponent because it moves controls created there.
-            HidePcNameFields();
+            HideUnusedFields();
         }
 
-        private void HidePcNameFields()
+        private void HideUnusedFields()
         {
             try
             {
