@@ -61,7 +61,7 @@ namespace fenvilin.hugins1.gateway
                 if (lblSoftwareId != null) lblSoftwareId.Visible = false;
                 if (txtSoftwareId != null) txtSoftwareId.Visible = false;
 
-                // HardwareId etiketi ve metin kutusunu yukar? al
+                // HardwareId etiketi ve metin kutusunu yukarı al
                 int y = 48;
                 int aralik = 32;
                 if (lblHardwareId != null) { lblHardwareId.Top = y; lblHardwareId.Visible = true; }

@@ -8,10 +8,7 @@ namespace fenvilin.hugins1.gateway.Model
     /// </summary>
     public class XReportData
     {
-        /// <summary>
-        /// Only this property lacks a summary; it deserializes from the "reportHeader" key, and a
-        /// missing key leaves it null.
-        /// </summary>
+        /// <summary>Rapor başlığı</summary>
         [JsonProperty("reportHeader")]
         public ReportHeader ReportHeader { get; set; }
 
