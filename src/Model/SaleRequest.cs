@@ -1,5 +1,3 @@
-using Newtonsoft.Json;
-
 namespace fenvilin.hugins1.gateway.Model
 {
     /// <summary>
